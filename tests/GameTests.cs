@@ -16,12 +16,13 @@ public class GameTests
 
     string Run(params string[] lines)
     {
-        output.GetStringBuilder().Clear();
         foreach (var line in lines)
         {
             scene.Line(line);
         }
-        return output.ToString();
+        var printed = output.ToString();
+        output.GetStringBuilder().Clear();
+        return printed;
     }
 
     Vector3 Position => scene.player.transform.position;
