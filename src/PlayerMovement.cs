@@ -82,6 +82,18 @@ public class PlayerMovement : MonoBehaviour
                 JumpDetect = true;
             }
         }
+
+        if (Input.GetButtonDown("Cancel") && CanPause)
+        {
+            if(IsPaused)
+            {
+                UnPauseGame();
+            }
+            else
+            {
+                PauseTheGame();
+            }
+        }
     }
 
     private void FixedUpdate()
@@ -122,18 +134,6 @@ public class PlayerMovement : MonoBehaviour
             // While paused the body is pinned to PausePos every physics step, so it does not drift
             // or fall.
             transform.position = PausePos;
-        }
-
-        if (Input.GetButtonDown("Cancel") && CanPause)
-        {
-            if(IsPaused)
-            {
-                UnPauseGame();
-            }
-            else
-            {
-                PauseTheGame();
-            }
         }
 
         // WIN is static so the cake trigger can set it; clearing it first stops the coroutine from

@@ -84,6 +84,11 @@ public class GameTests
         Run("Cancel");
         Assert.False(scene.player.pauseMenu.activeSelf);
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+        // A frame with no physics step.
+        Input.down.Add("Cancel");
+        scene.player.gameObject.SendMessage("Update");
+        Input.down.Clear();
+        Assert.True(scene.player.IsPaused);
     }
 
     [Fact]
