@@ -120,7 +120,7 @@ public class Scene
         var body = player.transform;
         Console.WriteLine($"t={Time.time:0.00} pos={body.position} yaw={body.eulerAngles.y:0.##} pitch={look.transform.eulerAngles.x:0.##}"
             + $" paused={player.IsPaused} menu={player.pauseMenu.activeSelf} cursor={Cursor.lockState} visible={Cursor.visible}"
-            + $" grounded={PlayerMovement.JumP} {Values(walkWob)} {Values(boss)} {Values(screen)}");
+            + $" grounded={PlayerMovement.Grounded} {Values(walkWob)} {Values(boss)} {Values(screen)}");
     }
 
     // The ground at y = 0 holds the body and tells it of the contact.

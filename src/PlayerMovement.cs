@@ -9,7 +9,7 @@ public class PlayerMovement : MonoBehaviour
     public float Speed = 2.0f;
     public float JumpH = 10.0f;
     public float AddGravity = 5.0f;
-    public static bool JumP = true;
+    public static bool Grounded = true;
     public static bool WIN = false;
     public Animator WalkWob;
     public Animator Boss;
@@ -35,7 +35,7 @@ public class PlayerMovement : MonoBehaviour
         // throw.
         if (collision.transform.parent.CompareTag("wall"))
         {
-            JumP = true;
+            Grounded = true;
             // JumpDetect is set only by a jump, so the landing sounds play once per jump and not
             // on every wall contact.
             if(JumpDetect)
@@ -51,11 +51,11 @@ public class PlayerMovement : MonoBehaviour
     {
         if (collision.transform.parent.CompareTag("wall"))
         {
-            // Restores grounding when one wall's exit cleared JumP while another wall is still
+            // Restores grounding when one wall's exit cleared Grounded while another wall is still
             // touched.
-            if (!JumP)
+            if (!Grounded)
             {
-                JumP = true;
+                Grounded = true;
             }
         }
     }
@@ -64,7 +64,7 @@ public class PlayerMovement : MonoBehaviour
     {
         if (collision.transform.parent.CompareTag("wall"))
         {
-            JumP = false;
+            Grounded = false;
             
         }
     }
@@ -75,7 +75,7 @@ public class PlayerMovement : MonoBehaviour
         {
             // Jump is read in Update because GetButtonDown only holds for one frame and could be
             // missed between physics steps.
-            if (Input.GetButtonDown("Jump") && JumP)
+            if (Input.GetButtonDown("Jump") && Grounded)
             {
                 PlayerRB.AddRelativeForce(0, JumpH, 0, ForceMode.Impulse);
                 JumpA.Play();

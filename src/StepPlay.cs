@@ -9,7 +9,7 @@ public class StepPlay : MonoBehaviour
     public void PlayWalkSound()
     {
         // Footsteps sound only while grounded on a wall.
-        if (PlayerMovement.JumP)
+        if (PlayerMovement.Grounded)
         {
             int this_step = 0;
             if (Run)

@@ -60,12 +60,12 @@ public class GameTests
     {
         Assert.Contains("JumpA", Run("start", "Jump"));
         Run("wait 0.2");
-        Assert.False(PlayerMovement.JumP);
+        Assert.False(PlayerMovement.Grounded);
         Assert.DoesNotContain("sound", Run("Jump", "step"));
         var landing = Run("wait 2");
         Assert.Equal(2, landing.Split("sound:").Length - 1);
         Assert.Contains("FallA", landing);
-        Assert.True(PlayerMovement.JumP);
+        Assert.True(PlayerMovement.Grounded);
         Assert.Equal(0f, Position.y);
     }
 
